@@ -444,7 +444,6 @@ namespace MixedSamples_CS
 			// 
 			// Form1
 			// 
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(584, 461);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.appStatusBar,
