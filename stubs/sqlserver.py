@@ -130,7 +130,7 @@ class Handler(socketserver.StreamRequestHandler):
 			elif kind == 0x03:
 				reply = rpc(data)
 			else:
-				reply = done(0xFD, 0x20 if kind == 0x06 else 0)  # attention, or anything else: done
+				return  # no other request is served: the connection closes
 			for i in range(0, len(reply), 4088):
 				chunk = reply[i:i + 4088]
 				self.wfile.write(struct.pack(">BBHHBB", 4, i + 4088 >= len(reply), len(chunk) + 8, 0, 1, 0) + chunk)
