@@ -4,6 +4,7 @@ using System.IO;
 using System.Data;
 using Microsoft.Data.SqlXml;
 using System.Data.SqlClient;
+using System.Configuration;
 
 namespace MixedSamples_CS
 {
@@ -40,10 +41,10 @@ namespace MixedSamples_CS
 		internal System.Windows.Forms.Label Label5;
 		/// <summary>
 		/// SqlXmlCommand takes this OLE DB style string. SqlConnection rejects the PROVIDER
-		/// keyword, so LoadCustomers uses its own string.
+		/// keyword, so LoadCustomers uses its own string. Both are set in App.config.
 		/// </summary>
-		const string NwConnectionString = 
-			"PROVIDER=sqloledb;SERVER=localhost;DATABASE=Northwind;UID=sa;";
+		static readonly string NwConnectionString = 
+			ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 		public Form1()
 		{
@@ -490,8 +491,8 @@ namespace MixedSamples_CS
 		DataTable LoadCustomers()
 		{
 			// This string has no PROVIDER keyword because it goes to SqlClient, not SQLXML.
-			const string connectionString = 
-				"DATABASE=northwind;UID=sa;SERVER=localhost;";
+			string connectionString = 
+				ConfigurationManager.ConnectionStrings["NorthwindSqlClient"].ConnectionString;
 			string sqlText = "SELECT CustomerID, ContactName FROM customers";
 
 			// Open database 
@@ -571,25 +572,31 @@ namespace MixedSamples_CS
 			cmd.RootTag = "Northwind";
 
 			appStatusBar.Text = "Fetching data...";
-
-			Stream stm = cmd.ExecuteStream();
+			try 
+			{
+				Stream stm = cmd.ExecuteStream();
 
 			
-			if (this.Query_SaveToFile.Checked == true)
-			{
-				//Purge the grid before replacing the file - keeps file system happy.
-				this.Query_DataGrid.DataSource = null;
+				if (this.Query_SaveToFile.Checked == true)
+				{
+					//Purge the grid before replacing the file - keeps file system happy.
+					this.Query_DataGrid.DataSource = null;
 
-				//User chose to save to a file
-				SaveToSampleXml(stm);
-				appStatusBar.Text = "Saved to file: sample.xml";
-				return;
+					//User chose to save to a file
+					SaveToSampleXml(stm);
+					appStatusBar.Text = "Saved to file: sample.xml";
+					return;
+				}
+
+				DataSet ds = SaveToDataSet(stm);
+
+				this.Query_DataGrid.DataSource = ds.Tables[0];
+				appStatusBar.Text = "Saved to table: " + ds.Tables[0].TableName;
 			}
-
-			DataSet ds = SaveToDataSet(stm);
-
-			this.Query_DataGrid.DataSource = ds.Tables[0];
-			appStatusBar.Text = "Saved to table: " + ds.Tables[0].TableName;
+			catch(Exception ex)
+			{
+				appStatusBar.Text = ex.Message;
+			}
 		}
 
 		private void ClientSide_ButtonGo_Click(
@@ -630,6 +637,11 @@ namespace MixedSamples_CS
 				DataSet ds = new DataSet();
 				ds.ReadXml(stm);
 				stm.Close();
+				// A customer without orders gives only the root tag, so ReadXml makes no table.
+				if (ds.Tables.Count == 0)
+				{
+					ds.Tables.Add();
+				}
 
 				this.ClientSide_DataGrid.DataSource = ds.Tables[0];
 				appStatusBar.Text = ds.Tables[0].Rows.Count 

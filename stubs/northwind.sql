@@ -4,7 +4,7 @@ CREATE TABLE Employees (EmployeeID INTEGER PRIMARY KEY, FirstName TEXT, LastName
 CREATE TABLE Orders (OrderID INTEGER PRIMARY KEY, CustomerID TEXT REFERENCES Customers, OrderDate DATETIME);
 
 INSERT INTO Customers VALUES ('ALFKI', 'Maria Anders'), ('ANATR', 'Ana Trujillo'),
-	('AROUT', 'Thomas Hardy'), ('BERGS', 'Christina Berglund');
+	('AROUT', 'Thomas Hardy'), ('BERGS', 'Christina Berglund'), ('FISSA', 'Diego Roel');
 
 INSERT INTO Employees VALUES (1, 'Nancy', 'Davolio', '1992-05-01'), (2, 'Andrew', 'Fuller', '1992-08-14'),
 	(3, 'Janet', 'Leverling', '1992-04-01'), (4, 'Margaret', 'Peacock', '1993-05-03'),

@@ -1,7 +1,6 @@
 // Runs each tab as Main builds the form, against the SQL Server stand-in (stubs/sqlserver.py).
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using MixedSamples_CS;
@@ -29,7 +28,7 @@ namespace MixedSamples.Tests
 		public void LoadFillsCustomerList()
 		{
 			DataTable customers = (DataTable)form.ClientSide_CustomersList.DataSource;
-			Assert.Equal(new[] { "ALFKI", "ANATR", "AROUT", "BERGS" },
+			Assert.Equal(new[] { "ALFKI", "ANATR", "AROUT", "BERGS", "FISSA" },
 				customers.Rows.Cast<DataRow>().Select(r => (string)r["CustomerID"]).OrderBy(id => id));
 			Assert.Equal("Maria Anders", form.ClientSide_CustomersList.Text);
 		}
@@ -61,12 +60,12 @@ namespace MixedSamples.Tests
 		}
 
 		[Fact]
-		public void QueryTabFailingSqlRaisesServerError()
+		public void QueryTabShowsServerErrorInStatusBar()
 		{
 			form.Query_CommandText.Text = "SELECT title FROM employees FOR XML AUTO";
+			form.Query_ButtonGo.PerformClick();
 
-			SqlException error = Assert.Throws<SqlException>(() => form.Query_ButtonGo.PerformClick());
-			Assert.Contains("no such column: title", error.Message);
+			Assert.StartsWith("no such column: title", form.appStatusBar.Text);
 		}
 
 		[Fact]
@@ -79,6 +78,12 @@ namespace MixedSamples.Tests
 			DataTable orders = (DataTable)form.ClientSide_DataGrid.DataSource;
 			Assert.Equal(new[] { "10308", "10625" }, orders.Rows.Cast<DataRow>().Select(r => (string)r["OrderID"]));
 			Assert.Equal("2 order(s) found for Ana Trujillo  (ANATR)", form.appStatusBar.Text);
+
+			form.ClientSide_CustomersList.SelectedValue = "FISSA";
+			form.ClientSide_ButtonGo.PerformClick();
+
+			Assert.Empty(((DataTable)form.ClientSide_DataGrid.DataSource).Rows);
+			Assert.Equal("0 order(s) found for Diego Roel  (FISSA)", form.appStatusBar.Text);
 		}
 
 		[Fact]
