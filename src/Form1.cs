@@ -554,7 +554,7 @@ namespace MixedSamples_CS
 				DataSet ds = SaveToDataSet(stm);
 
 				this.QueryXPath_DataGrid.DataSource = ds.Tables[0];
-				appStatusBar.Text = "Saved to table: " + ds.Tables[0].TableName;;
+				appStatusBar.Text = "Saved to table: " + ds.Tables[0].TableName;
 			}
 			catch(Exception ex)
 			{
