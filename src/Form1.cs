@@ -614,7 +614,7 @@ namespace MixedSamples_CS
 			SqlXmlParameter param = cmd.CreateParameter();
 			param.Value = this.ClientSide_CustomersList.SelectedValue;
 			// The status line uses this display name next to the ID.
-			string sname =this.ClientSide_CustomersList.Text;
+			string customerName = this.ClientSide_CustomersList.Text;
 
 			appStatusBar.Text = "Fetching data for customer: " + 
 				param.Value;
@@ -645,7 +645,7 @@ namespace MixedSamples_CS
 
 				this.ClientSide_DataGrid.DataSource = ds.Tables[0];
 				appStatusBar.Text = ds.Tables[0].Rows.Count 
-					+ " order(s) found for " + sname + "  ("  + param.Value + ")";
+					+ " order(s) found for " + customerName + "  ("  + param.Value + ")";
 			}				
 }
 	}
